@@ -82,6 +82,8 @@ public class StageButton : MonoBehaviour
     public void LoadStage()
     {
         Const.life = 0;
+        Target.Map = map;
+        Target.Level = level;
         SS.SceneManager.Scene(Const.GetStageName(map, level), true, null);
     }
 }

@@ -31,6 +31,8 @@ public class TouchManager : MonoBehaviour
   void Update()
   {
     Touch();
+    if (Input.touchCount == 0)
+      Mouse();
   }
 
   void Touch()

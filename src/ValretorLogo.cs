@@ -25,6 +25,7 @@ public class ValretorLogo : MonoBehaviour
 
     private void Start()
     {
+        SimpleAdmob.Init();
         Setup();
         Play();
     }

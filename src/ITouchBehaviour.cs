@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks the component whose methods a TouchEvent binds by name.
+/// </summary>
+public interface ITouchBehaviour
+{
+}

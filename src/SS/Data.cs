@@ -1,0 +1,7 @@
+namespace SS
+{
+    // What a screen gets when it is activated.
+    public class Data
+    {
+    }
+}
