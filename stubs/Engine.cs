@@ -10,7 +10,7 @@ namespace UnityEngine
   {
     public static float time { get; internal set; }
     public static float deltaTime { get; internal set; }
-    public static float fixedDeltaTime { get; set; } = 0.02f;
+    public static float fixedDeltaTime { get; internal set; } = 0.02f;
     public static float timeScale { get; set; } = 1f;
   }
 
@@ -88,10 +88,7 @@ namespace UnityEngine
     public string text { get; private set; }
   }
 
-  public class AsyncOperation : YieldInstruction
-  {
-    public bool isDone { get { return true; } }
-  }
+  public class AsyncOperation : YieldInstruction { }
 
   public static class Resources
   {

@@ -47,21 +47,19 @@ namespace UnityEngine
   public class Collision2D
   {
     public GameObject gameObject { get; internal set; }
-    public Collider2D collider { get; internal set; }
     public ContactPoint2D[] contacts { get; internal set; }
   }
 
   public struct RaycastHit2D
   {
     public Collider2D collider { get; internal set; }
-    public Vector2 point { get; internal set; }
-    public float fraction { get; internal set; }
+    internal float fraction { get; set; }
     public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
   }
 
   public static class Physics2D
   {
-    public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
+    public static Vector2 gravity { get; } = new Vector2(0, -9.81f);
     internal static HashSet<(Collider2D, Collider2D)> s_Contacts = new HashSet<(Collider2D, Collider2D)>();
 
     static List<Collider2D> Colliders(int layerMask)
@@ -92,7 +90,7 @@ namespace UnityEngine
           if (t1 < exit) exit = t1;
         }
         if (enter <= exit && enter < best.fraction)
-          best = new RaycastHit2D { collider = c, fraction = enter, point = start + d * enter };
+          best = new RaycastHit2D { collider = c, fraction = enter };
       }
       return best;
     }
@@ -145,7 +143,6 @@ namespace UnityEngine
       else self.gameObject.SendMessage("OnCollision" + phase, new Collision2D
       {
         gameObject = other.gameObject,
-        collider = other,
         contacts = new[] { new ContactPoint2D { point = point } }
       });
     }

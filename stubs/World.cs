@@ -141,7 +141,7 @@ namespace UnityEngine
     {
       for (var t = from.GetType(); t != typeof(Object); t = t.BaseType)
         foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-          if (!f.IsNotSerialized && (f.IsPublic || t.Assembly == typeof(Object).Assembly || f.IsDefined(typeof(SerializeField))))
+          if (!f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || t.Assembly == typeof(Object).Assembly || f.IsDefined(typeof(SerializeField))))
             f.SetValue(to, Remap(f.GetValue(from), map));
     }
 
