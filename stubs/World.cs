@@ -270,8 +270,12 @@ namespace UnityEngine
         }
       foreach (var tween in s_Tweens.ToArray()) if (!tween()) s_Tweens.Remove(tween);
       Broadcast("LateUpdate");
-      foreach (var obj in s_Destroys.ToArray()) DestroyNow(obj);
-      s_Destroys.Clear();
+      while (s_Destroys.Count > 0)
+      {
+        var destroys = s_Destroys.ToArray();
+        s_Destroys.Clear();
+        foreach (var obj in destroys) DestroyNow(obj);
+      }
     }
 
     internal static void Pause(bool paused)
