@@ -69,11 +69,10 @@ namespace SS
 
         static void Init()
         {
-            UnityEngine.SceneManagement.SceneManager.sceneLoaded -= OnSceneLoaded;
-            UnityEngine.SceneManagement.SceneManager.sceneLoaded += OnSceneLoaded;
-
             if (s_Behaviour == null)
             {
+                UnityEngine.SceneManagement.SceneManager.sceneLoaded -= OnSceneLoaded;
+                UnityEngine.SceneManagement.SceneManager.sceneLoaded += OnSceneLoaded;
                 // First use, or everything was destroyed: the active scene, which the engine
                 // loaded itself, becomes the bottom screen.
                 s_Screens.Clear();
