@@ -70,10 +70,10 @@ namespace DG.Tweening
       bool finished = m_Loops >= 0 && raw >= m_Loops;
       int loop = finished ? m_Loops - 1 : (int)raw;
       float t = finished ? 1 : raw - loop;
-      if (loop != m_Loop) { Waypoints(m_Loop, 1); m_Loop = loop; }
       float p = Eased(t);
-      Waypoints(loop, p);
       m_Apply(Backward(loop) ? 1 - p : p);
+      if (loop != m_Loop) { Waypoints(m_Loop, 1); m_Loop = loop; }
+      Waypoints(loop, p);
       return !finished;
     }
 
@@ -100,9 +100,10 @@ namespace DG.Tweening
     public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear,
       PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null)
     {
-      var points = new Vector3[path.Length + 1];
+      int first = Vector3.Distance(path[0], target.position) < 0.001f ? 0 : 1;
+      var points = new Vector3[path.Length + first];
       points[0] = target.position;
-      path.CopyTo(points, 1);
+      path.CopyTo(points, first);
       var lengths = new float[points.Length];
       for (int i = 1; i < points.Length; i++) lengths[i] = lengths[i - 1] + Vector3.Distance(points[i - 1], points[i]);
       float total = lengths[lengths.Length - 1];

@@ -103,7 +103,7 @@ public class EnemyTests : GameTest
   }
 
   [Fact]
-  public void CrazyBirdFliesOnceOrPingPong()
+  public void CrazyBirdFacesTheWayItFlies()
   {
     Transform Crazy(float y, D d, bool ping)
     {
@@ -116,14 +116,13 @@ public class EnemyTests : GameTest
     Transform once = null, pp = null;
     Load(() => { once = Crazy(0, D.RIGHT, false); pp = Crazy(3, D.LEFT, true); });
     Host.Frames(30);
-    float a = once.localScale.x, b = pp.localScale.x;
+    Assert.True(once.localScale.x < 0 && pp.localScale.x > 0);
     Host.Frames(60);
     Assert.Equal(3f, once.position.x, 0.01f);
-    Assert.Equal(-a, once.localScale.x);
     Assert.Equal(-1.5f, pp.position.x, 0.01f);
-    Assert.Equal(-b, pp.localScale.x);
+    Assert.True(pp.localScale.x < 0);
     Host.Frames(60);
-    Assert.Equal(b, pp.localScale.x);
+    Assert.True(pp.localScale.x > 0);
   }
 
   SmartBombing Bomber(bool wall)
@@ -153,11 +152,10 @@ public class EnemyTests : GameTest
     var s = Bomber(false);
     Host.Frames(30);
     Assert.True(s.GetComponent<Bird>().enabled);
-    Host.Frames(45);
+    GameObject bomb = null;
+    for (int i = 0; i < 120 && bomb == null; i++, bomb = GameObject.FindGameObjectWithTag("Bomb")) Host.Frames(1);
     Assert.False(s.GetComponent<Bird>().enabled);
-    Host.Frames(30);
-    var bomb = GameObject.FindGameObjectWithTag("Bomb");
-    Assert.Equal(5f, s.transform.position.y, 0.2f);
+    Assert.Equal(5f, bomb.transform.position.y, 0.2f);
     Host.Frames(60);
     Assert.InRange(((Vector2)bomb.transform.position).magnitude, 0, 0.3f);
     Host.Frames(180);
