@@ -59,6 +59,11 @@ public class Const
     return PlayerPrefs.GetInt("SAVE_POINT_" + GetStageName(map, level), 0);
   }
 
+  public static void SetSavePoint(int map, int level, int savePoint)
+  {
+    PlayerPrefs.SetInt("SAVE_POINT_" + GetStageName(map, level), savePoint);
+  }
+
   public static int SpriteIndexByCurrentStage()
   {
     return Target.Map - 1;

@@ -174,8 +174,9 @@ public class ScreenTests : GameTest
     Target.Map = 1;
     Target.Level = 3;
     Const.life = 0;
-    PlayerPrefs.SetInt("SAVE_POINT_Stage1-3", 1);
+    void Reach() { clown.position = new Vector3(6, 0, 0); Host.Frames(1); clown.position = Vector3.zero; }
     SS.SceneManager.Scene("Stage1-3");
+    Reach();
     Host.Frames(2);
     var f = F<FailedController>();
     Assert.True(f.GetComponent<AudioSource>().isPlaying);
@@ -190,6 +191,8 @@ public class ScreenTests : GameTest
 
     f.RestartButtonTap();
     Assert.Null(F<FailedController>());
+    Assert.Equal(0, Const.GetSavePoint(1, 3));
+    Reach();
     Host.Frames(2);
     f = F<FailedController>();
     f.ReviveButtonTap();
