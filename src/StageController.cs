@@ -9,19 +9,25 @@ public class StageController : SS.Controller {
 
 	public bool controllable { get; set; }
 
+	Clown m_Clown;
+
 	void Awake()
 	{
 		instance = this;
 		controllable = true;
 	}
 
+	void Start()
+	{
+		m_Clown = FindObjectOfType<Clown> ();
+	}
+
 	// Records the highest save point whose x the clown has reached.
 	void Update()
 	{
 		if (!controllable) return;
-		var clown = FindObjectOfType<Clown> ();
 		for (int n = m_SavePoints.Length; n > Const.GetSavePoint (Target.Map, Target.Level); n--) {
-			if (clown.transform.position.x >= m_SavePoints [n - 1].position.x) {
+			if (m_Clown.transform.position.x >= m_SavePoints [n - 1].position.x) {
 				Const.SetSavePoint (Target.Map, Target.Level, n);
 				break;
 			}
