@@ -11,6 +11,7 @@ public class BasicBomb : CircusBehaviour
   [SerializeField] private float _delayTime;
   [SerializeField] private AudioClip[] m_AudioClips;
   private AudioSource _audioSource;
+  private bool m_Dropped;
 
   void Start()
   {
@@ -22,9 +23,10 @@ public class BasicBomb : CircusBehaviour
 
   private void OnCollisionEnter2D(Collision2D col)
   {
-    if (!col.gameObject.CompareTag("Bird"))
+    if (!m_Dropped && !col.gameObject.CompareTag("Bird"))
     {
-      // Every later collision starts another coroutine, so the explosion can fire more than once.
+      // Only the first such collision starts the explosion.
+      m_Dropped = true;
       StartCoroutine(Dropped());
     }
   }

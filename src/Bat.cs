@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Flies horizontally at a constant speed while bobbing between two heights set around its starting
-/// local y.
+/// y.
 /// </summary>
 public class Bat : CircusBehaviour
 {
@@ -26,18 +26,18 @@ public class Bat : CircusBehaviour
 
     private void SettingUp()
     {
-        // The band is fixed once from the starting local y, so moving the bat later does not shift
+        // The band is fixed once from the starting y, so moving the bat later does not shift
         // it unless SettingUp runs again.
-        maxYPosition = transform.localPosition.y + m_Radius;
-        minYPosition = transform.localPosition.y - m_Radius;
+        maxYPosition = transform.position.y + m_Radius;
+        minYPosition = transform.position.y - m_Radius;
         if (m_MovingDirection == MovingDirection.LEFT)
         {
-            gameObject.transform.localRotation = new Quaternion(0, 0, 0, 0);
+            gameObject.transform.localRotation = Quaternion.identity;
         }
         else
         {
             // This is a quaternion built from raw components, not Euler angles, so it does not
-            // mean 180 degrees. Change it only together with the LEFT branch above.
+            // mean 180 degrees.
             gameObject.transform.localRotation = new Quaternion(0, 180, 0, 0);
         }
     }
@@ -65,8 +65,6 @@ public class Bat : CircusBehaviour
             transform.position += Vector3.down * m_Velocity * Time.fixedDeltaTime * 2.5f;
         }
         
-        // The band limits are compared with world y, but they were set from local y, so the two
-        // only agree when the parent is at the origin.
         if (transform.position.y >= maxYPosition || transform.position.y <= minYPosition)
         {
             isMovingUp = !isMovingUp;

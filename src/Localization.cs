@@ -35,8 +35,8 @@ public class Localization
             // drops the '\r' left by CRLF files.
             string[] data = lines[i].Split(new char[] { '=' });
             if(data != null && data.Length == 2) {
-                // Add throws on a repeated key.
-                m_DictData.Add(data[0].Trim(), data[1].Trim());
+                // A repeated key keeps its last value.
+                m_DictData[data[0].Trim()] = data[1].Trim();
             }
 
         }

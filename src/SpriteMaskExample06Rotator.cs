@@ -15,12 +15,12 @@ public class SpriteMaskExample06Rotator : MonoBehaviour
 
         for (int i = 0; i < clockwise.Length; ++i)
         {
-            clockwise[i].Rotate(0, 0, delta);
+            clockwise[i].Rotate(0, 0, -delta);
         }
 
         for (int i = 0; i < counterclockwise.Length; ++i)
         {
-            counterclockwise[i].Rotate(0, 0, -delta);
+            counterclockwise[i].Rotate(0, 0, delta);
         }
 	}
 }

@@ -19,12 +19,13 @@ public class TargetBird : CircusBehaviour
 
     void Update()
     {
-        // Setting velocity each frame can overshoot the 0.01 threshold when speed × frame time is
-        // larger than that, and the bird then jitters around the target.
+        // A physics step moves the bird up to speed × step time, so within one step it is put on
+        // the target instead of flying past it.
         m_Rigidbody2D.velocity = (Vector2)(Target.position - transform.position).normalized * m_VelocityMagnitude;
         var distance = Vector3.Distance(transform.position, Target.position);
-        if (distance <= 0.01f)
+        if (distance <= m_VelocityMagnitude * Time.fixedDeltaTime)
         {
+            transform.position = Target.position;
             var bird = GetComponent<Bird>();
             bird.enabled = true;
             this.enabled = false;

@@ -45,6 +45,7 @@ public class TouchManager : MonoBehaviour
           Down(Input.GetTouch(i).position, Input.GetTouch(i).fingerId);
           break;
         case TouchPhase.Ended:
+        case TouchPhase.Canceled:
           Up(Input.GetTouch(i).position, Input.GetTouch(i).fingerId);
           break;
         case TouchPhase.Moved:

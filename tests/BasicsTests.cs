@@ -140,8 +140,8 @@ public class BasicsTests : GameTest
     t.target = m;
     t.max = new Vector2(2, 1);
     Host.Frames(60);
-    Assert.Equal(0.0872f, cw.rotation.z, 3);
-    Assert.Equal(-0.0872f, ccw.rotation.z, 3);
+    Assert.Equal(-0.0872f, cw.rotation.z, 3);
+    Assert.Equal(0.0872f, ccw.rotation.z, 3);
     Assert.Equal(0.832f, s.localScale.x, 3);
     Assert.Equal(2.683f, m.localPosition.x, 3);
   }

@@ -78,6 +78,9 @@ public class ControlsTests : GameTest
     Assert.True(Walking);
     Finger(100, TouchPhase.Ended);
     Assert.Equal(0f, V);
+    Finger(100, TouchPhase.Began);
+    Finger(100, TouchPhase.Canceled);
+    Assert.Equal(0f, V);
     Assert.False(Walking);
     Mouse(true);
     Assert.Equal(5f, V);

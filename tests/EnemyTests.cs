@@ -68,6 +68,7 @@ public class EnemyTests : GameTest
     Transform t = null;
     Load(() => t = Go(0, 0).AddComponent<Bat>().transform);
     Host.Frames(60);
+    Assert.Equal(1f, t.localRotation.w);
     Assert.Equal(1f, t.position.y, 0.05f);
     Host.Frames(24);
     Assert.Equal(0f, t.position.y, 0.1f);
@@ -91,7 +92,7 @@ public class EnemyTests : GameTest
       go.AddComponent<Animator>();
       go.AddComponent<Rigidbody2D>().gravityScale = 0;
       go.AddComponent<Bird>().enabled = false;
-      tb = Set(go.AddComponent<TargetBird>(), "m_VelocityMagnitude", 5f);
+      tb = Set(go.AddComponent<TargetBird>(), "m_VelocityMagnitude", 7f);
       tb.Target = Go(-3, 13).transform;
     });
     Host.Frames(120);

@@ -17,6 +17,7 @@ public class LogoTests : GameTest
       quad.AddComponent<MeshFilter>();
       shield = new GameObject("Shield").AddComponent<SpriteRenderer>();
       logo = new GameObject("Logo").AddComponent<ValretorLogo>();
+      logo.transform.position = new Vector3(5, 1);
       Set(logo, "m_QuadPrefab", quad);
       Set(logo, "m_Front", new Texture2D(400, 200));
       Set(logo, "m_Back", new Texture2D(400, 200));
@@ -31,6 +32,7 @@ public class LogoTests : GameTest
     var quads = logo.GetComponentsInChildren<MeshRenderer>(true);
     Assert.Equal(4, quads.Length);
     Assert.Equal(0f, quads[0].transform.rotation.y, 3);
+    Assert.Equal(0f, quads[0].transform.localPosition.x, 3);
     Host.Frames(120);
     Assert.Equal(1f, Mathf.Abs(quads[0].transform.rotation.y), 3);
     Assert.Equal(0.5f, quads[2].GetComponent<MeshFilter>().mesh.uv[0].x, 3);
