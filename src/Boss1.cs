@@ -257,7 +257,7 @@ public class Boss1 : CircusBehaviour
   	Time.timeScale = 1.0f;
   	m_AudioSource.Stop();
   	MusicStage.instance.Stop();
-  	BossKilled.Excute();
+  	BossKilled.Execute();
   }
 
   void CreateEffect(Vector3 position)

@@ -116,7 +116,7 @@ public class BasicsTests : GameTest
   [Fact]
   public void MathAndSmartList()
   {
-    var v = SSMath.CalcVecocity(Vector3.zero, new Vector3(4, 0), 2);
+    var v = SSMath.CalcVelocity(Vector3.zero, new Vector3(4, 0), 2);
     Assert.Equal(2f, v.x, 3);
     Assert.Equal(9.81f, v.y, 3);
     object a = new object(), b = new object();
