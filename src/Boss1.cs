@@ -200,7 +200,7 @@ public class Boss1 : CircusBehaviour
     // each hit.
     var position = m_HealthPoint % 2 == 0 ? m_BirdPosition[1].position : m_BirdPosition[0].position;
     var prefab = m_HealthPoint % 2 == 0 ? m_BirdPrefab[1] : m_BirdPrefab[0];
-    GameObject bird = Instantiate(prefab, position, Quaternion.identity) as GameObject;
+    GameObject bird = Instantiate(prefab, position, Quaternion.identity);
     var targetBird = bird.GetComponent<TargetBird>();
     if (targetBird != null) {
       targetBird.Target = m_BirdTarget;
@@ -219,7 +219,7 @@ public class Boss1 : CircusBehaviour
   private void ThrowBox(int id)
   {
     m_Animator.SetTrigger(Boss1Hash.ThrowTrigger);
-    m_CurrentBox = Instantiate(m_BoxPrefab, m_BoxPosition.position, Quaternion.identity) as GameObject;
+    m_CurrentBox = Instantiate(m_BoxPrefab, m_BoxPosition.position, Quaternion.identity);
 
     var hasBall = id == m_ContainBallId;
     // The Box prefab must have a Box component.
@@ -265,7 +265,7 @@ public class Boss1 : CircusBehaviour
 
     GameObject effect = Resources.Load("Effects/" + m_BallExplosion) as GameObject;
 
-    GameObject _effect = Object.Instantiate(effect) as GameObject;
+    GameObject _effect = Object.Instantiate(effect);
     _effect.transform.localRotation = effect.transform.localRotation;
     _effect.transform.position = position;
   }

@@ -104,7 +104,7 @@ public class SmartBombing : CircusBehaviour
 
   private void Drop()
   {
-    GameObject bomb = Instantiate(m_BombPrefab, transform.position, Quaternion.identity) as GameObject;
+    GameObject bomb = Instantiate(m_BombPrefab, transform.position, Quaternion.identity);
     var clownPositionAfter = m_Clown.transform.position;
     var bombPosition = transform.position;
     // The bomb is aimed ballistically to reach the clown's position at release after m_DropTime

@@ -21,7 +21,7 @@ public class TargetBird : CircusBehaviour
     {
         // A physics step moves the bird up to speed × step time, so within one step it is put on
         // the target instead of flying past it.
-        m_Rigidbody2D.velocity = (Vector2)(Target.position - transform.position).normalized * m_VelocityMagnitude;
+        m_Rigidbody2D.velocity = (Target.position - transform.position).normalized * m_VelocityMagnitude;
         var distance = Vector3.Distance(transform.position, Target.position);
         if (distance <= m_VelocityMagnitude * Time.fixedDeltaTime)
         {

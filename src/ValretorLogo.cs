@@ -97,7 +97,7 @@ public class ValretorLogo : MonoBehaviour
             root.transform.localPosition = pos;
             parts[id] = root;
         }
-        GameObject quad = Instantiate(m_QuadPrefab, parts[id].transform.position, parts[id].transform.rotation) as GameObject;
+        GameObject quad = Instantiate(m_QuadPrefab, parts[id].transform.position, parts[id].transform.rotation);
         quad.transform.SetParent(parts[id].transform, true);
         quad.transform.localScale = new Vector3(x, y, 1f);
         quad.transform.localEulerAngles = new Vector3(0f, eulerY, 0f);
