@@ -63,10 +63,9 @@ public class MapSelectController : SS.Controller {
 		// スター全てゲット
 		if (Input.GetKeyDown ("u")) {
 			for (int m = 0; m < Const.MAX_LEVEL_MAPS.Length; m++) {
-				for (int l = 1; l <= Const.MAX_LEVEL_MAPS [m]; l++) {
+				for (int level = 1; level <= Const.MAX_LEVEL_MAPS [m]; level++) {
 
 					int map = m + 1;
-					int level = l;
 
 					Const.SetStars (map, level, 3);
 				}
@@ -92,11 +91,10 @@ public class MapSelectController : SS.Controller {
 			m_Inited = true;
 
 			for (int m = 0; m < Const.MAX_LEVEL_MAPS.Length; m++) {
-				for (int l = 1; l <= Const.MAX_LEVEL_MAPS [m]; l++) {
+				for (int level = 1; level <= Const.MAX_LEVEL_MAPS [m]; level++) {
 
 					// Map numbers are 1-based while m_Maps is indexed from 0.
 					int map = m + 1;
-					int level = l;
 
 					GameObject stageButton = Instantiate (m_StageButtonPrefab);
 					stageButton.name = Const.GetStageName (map, level);
@@ -120,8 +118,7 @@ public class MapSelectController : SS.Controller {
 		SimpleAdmob.SetPosition (SimpleAdmob.Position.BOTTOM);
 
 		// The banner is shown about half the time the screen appears.
-		bool random = UnityEngine.Random.Range (0, 2) == 0;
-		if (random) {
+		if (UnityEngine.Random.Range (0, 2) == 0) {
 			SimpleAdmob.ShowAdmob ();
 		} else {
 			SimpleAdmob.HideAdmob ();

@@ -27,9 +27,9 @@ public class PunchTrigger : CircusBehaviour {
             // Each ray runs from the platform's own height up to a ground-check point, so only
             // colliders between them count.
             Vector3 position = new Vector3(hitPosition.x, transform.position.y, transform.position.z);
-            RaycastHit2D rayFactorCheck = Physics2D.Linecast(position, hitPosition, m_ExceptMe);
-            if (rayFactorCheck) {
-                return rayFactorCheck.collider.gameObject;
+            RaycastHit2D hit = Physics2D.Linecast(position, hitPosition, m_ExceptMe);
+            if (hit) {
+                return hit.collider.gameObject;
             }
         }
         return null;
@@ -41,14 +41,14 @@ public class PunchTrigger : CircusBehaviour {
     }
 
     private void CheckObjectAbove() {
-        bool mObjectAbove = ColliderAbove() != null;
+        bool objectAbove = ColliderAbove() != null;
         // Push and Pull fire only on a change of state, not every physics step.
-        if (mObjectAbove && !m_ObjectAbove) {
-            m_ObjectAbove = mObjectAbove;
+        if (objectAbove && !m_ObjectAbove) {
+            m_ObjectAbove = objectAbove;
             m_Punch.Push();
         }
-        else if(!mObjectAbove && m_ObjectAbove) {
-            m_ObjectAbove = mObjectAbove;
+        else if(!objectAbove && m_ObjectAbove) {
+            m_ObjectAbove = objectAbove;
             m_Punch.Pull();
         }
     }

@@ -121,9 +121,7 @@ public class TouchManager : MonoBehaviour
   Collider2D RayCast(Vector2 screenPoint)
   {
     Vector2 _World = m_CameraUI.ScreenToWorldPoint(screenPoint);
-    Collider2D _Collider = Physics2D.OverlapPoint(_World, m_UILayerMask);
-
-    return _Collider;
+    return Physics2D.OverlapPoint(_World, m_UILayerMask);
   }
 
 
