@@ -176,7 +176,7 @@ public class Boss1 : CircusBehaviour
         }
         break;
       case Boss1State.CALLING_BIRD:
-        for (int id = 0; id < m_MaxHealthPoint - m_HealthPoint + 1; ++id)
+        for (int id = 0; id < m_MaxHealthPoint - m_HealthPoint + BIRD_BONUS; ++id)
         {
           if (m_Time >= m_BirdDelay[id] && m_Count == id)
           {
@@ -209,7 +209,7 @@ public class Boss1 : CircusBehaviour
 
     // After the last bird of the round, the boss goes back to throwing and picks a new ball box
     // for the larger round.
-    if (id == m_MaxHealthPoint - m_HealthPoint + 1 - 1)
+    if (id == m_MaxHealthPoint - m_HealthPoint + BIRD_BONUS - 1)
     {
       ChangeState(Boss1State.THROWING_BOX);
       m_ContainBallId = Random.Range(0, m_MaxHealthPoint - m_HealthPoint + 1);
